@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public class Music : MonoBehaviour {
+
+
+	public Music () {}
+	
+	private void Start () {
+		gameObject.GetComponent<AudioSource>().Play();
+		// Kept across scene loads so music continues; MP prevents copies.
+		DontDestroyOnLoad (gameObject);
+	}
+}
