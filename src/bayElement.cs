@@ -21,6 +21,10 @@ public class bayElement : MonoBehaviour {
 
 
 	public void Bay(){
-
+		if (ShopControll.Instance.money >= cena) {
+			ShopControll.Instance.ChangeMoney (-cena);
+			PlayerPrefs.SetInt (name + gameObject.name, 1);
+			Destroy (obj);
+		}
 	}
 }

@@ -92,4 +92,19 @@ public class ShopTests : Play
         Do("click BackToChangeLevel");
         Assert.True(Shown("ModePanel") && !Shown("DuelPanel"));
     }
+
+    [Fact]
+    public void ShopItemIsBoughtOnlyWithEnoughGoldAndStaysBought()
+    {
+        Do("click Bay");
+        Assert.True(Shown("Lock"));
+        Do("click GetMOney", "click Bay");
+        Assert.Equal(49500, Money);
+        Assert.False(Shown("Lock"));
+
+        Game.Boot();
+        Do("click PlayLevel", "wait 0.02");
+        Assert.False(Shown("Lock"));
+        Assert.Contains("Cena \"500\"", Do("look"));
+    }
 }
