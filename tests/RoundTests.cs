@@ -191,7 +191,10 @@ public class RoundTests : Play
         string first = Do("look");
         Assert.Contains("DuelNumber \"DUEL 1\"", first);
         Assert.Contains("TextUP \"DUEL 1\"", first);
-        Do("tap 1 1", "tap 1 1", "tap 1 1", "wait 3");
+        Do("tap 1 1", "tap 1 1", "tap 1 1", "wait 1");
+        Assert.True(Find("TextUP").transform.localPosition.y > 70);
+        Assert.Contains("TextUP \"DUEL 1\" alpha", Do("look"));
+        Do("wait 2");
         Assert.False(Shown("TextUP"));
         for (int duel = 1; duel <= 10; duel++)
         {

@@ -8,8 +8,8 @@ namespace UnityEngine
 {
     public class Object
     {
-        [NonSerialized] internal bool destroyed;
-        [NonSerialized] string own;
+        internal bool destroyed;
+        string own;
         public virtual string name { get => own; set => own = value; }
 
         static bool Alive(Object o) => !ReferenceEquals(o, null) && !o.destroyed;
