@@ -11,7 +11,6 @@ namespace UnityEngine
     {
         public static float timeScale = 1;
         public static float deltaTime => Engine.FrameTime * timeScale;
-        public static float time => (float)Engine.now;
     }
 
     public static class Input
@@ -26,16 +25,12 @@ namespace UnityEngine
         public static int width = 1280, height = 720;
     }
 
-    public enum SystemLanguage { English, Russian, Unknown }
+    public enum SystemLanguage { Russian, Unknown }
 
     public static class Application
     {
-        public static SystemLanguage systemLanguage => CultureInfo.CurrentCulture.TwoLetterISOLanguageName switch
-        {
-            "ru" => SystemLanguage.Russian,
-            "en" => SystemLanguage.English,
-            _ => SystemLanguage.Unknown
-        };
+        public static SystemLanguage systemLanguage =>
+            CultureInfo.CurrentCulture.TwoLetterISOLanguageName == "ru" ? SystemLanguage.Russian : SystemLanguage.Unknown;
 
         // The scene changes at the end of the frame.
         public static void LoadLevel(int index) => Engine.pendingLoad = index;
