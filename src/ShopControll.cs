@@ -84,14 +84,13 @@ public class ShopControll : MonoBehaviour
         ferstStart = PlayerPrefs.GetInt("f", 0);
         if (ferstStart == 0)
         {
-            // Stat keys are "stat" + stat index + fighter index, so "stat01" is stat 0 of fighter
-            // 1, not of fighter 0.
+            // Stat keys are "stat" + stat index + fighter index: all five stats of fighter 0.
             PlayerPrefs.SetInt("buy0", 1);
-            PlayerPrefs.SetInt("stat01", 5);
-            PlayerPrefs.SetInt("stat12", 5);
-            PlayerPrefs.SetInt("stat23", 5);
-            PlayerPrefs.SetInt("stat34", 5);
-            PlayerPrefs.SetInt("stat45", 5);
+            PlayerPrefs.SetInt("stat00", 5);
+            PlayerPrefs.SetInt("stat10", 5);
+            PlayerPrefs.SetInt("stat20", 5);
+            PlayerPrefs.SetInt("stat30", 5);
+            PlayerPrefs.SetInt("stat40", 5);
             PlayerPrefs.SetInt("f", 1);
         }
     }

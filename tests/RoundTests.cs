@@ -55,7 +55,7 @@ public class RoundTests : Play
     public void TapFiresAfterTheDrawDelayAndAgainAfterTheReload()
     {
         Duel(0);
-        Assert.DoesNotContain("sound: shot", Do(RivalHead, "wait 1.08"));
+        Assert.DoesNotContain("sound: shot", Do(RivalHead, "wait 0.58"));
         Assert.Contains("sound: shot", Do("wait 0.02"));
         Transform shot = Find("PlayerBullet(Clone)").transform;
         Assert.True((shot.rotation * new Vector3(0, 1)).x > 0.95f);

@@ -14,16 +14,18 @@ public class ShopTests : Play
     public void ArrowsBrowseTheSixFightersWithTheirStats()
     {
         Assert.Equal(1, PlayerPrefs.GetInt("buy0"));
-        foreach (string key in new[] { "stat01", "stat12", "stat23", "stat34", "stat45" })
+        string first = Do("look");
+        for (int i = 0; i < 5; i++)
         {
-            Assert.Equal(5, PlayerPrefs.GetInt(key));
+            Assert.Contains("Stat" + i + " value 0.5", first);
+            Assert.Contains("Cena" + i + " \"350\"", first);
         }
         Assert.False(Shown("Left") || Shown("BuyCharacter"));
         Do("click Right");
         string second = Do("look");
         Assert.Contains("Fighter [fighter1]", second);
-        Assert.Contains("Stat0 value 0.5", second);
-        Assert.Contains("Cena0 \"350\"", second);
+        Assert.Contains("Stat0 value 0\n", second);
+        Assert.Contains("Cena0 \"100\"", second);
         Assert.True(Shown("Left") && Shown("BuyCharacter"));
         Do("click Right", "click Right", "click Right", "click Right");
         Assert.Contains("Fighter [fighter5]", Do("look"));
@@ -51,17 +53,17 @@ public class ShopTests : Play
     public void UpgradeCostsFiftyMoreEachLevelUpToTen()
     {
         Do("click BuyElement0");
-        Assert.Equal(0, ShopControll.Instance.statsInt[0]);
+        Assert.Equal(5, ShopControll.Instance.statsInt[0]);
         Do("click GetMOney", "click BuyElement0");
-        Assert.Equal(49900, Money);
+        Assert.Equal(49650, Money);
         string look = Do("look");
-        Assert.Contains("Stat0 value 0.1", look);
-        Assert.Contains("Cena0 \"150\"", look);
-        for (int i = 0; i < 9; i++)
+        Assert.Contains("Stat0 value 0.6", look);
+        Assert.Contains("Cena0 \"400\"", look);
+        for (int i = 0; i < 4; i++)
         {
             Do("click BuyElement0");
         }
-        Assert.Equal(50000 - 3250, Money);
+        Assert.Equal(50000 - 2250, Money);
         Assert.Equal(10, PlayerPrefs.GetInt("stat00"));
         Assert.False(Shown("Price0"));
     }
@@ -71,7 +73,7 @@ public class ShopTests : Play
     {
         Do("click GetMOney", "click Right", "click BuyElement0", "click PlayLevel");
         Assert.Equal(50000, Money);
-        Assert.Equal(5, ShopControll.Instance.statsInt[0]);
+        Assert.Equal(0, ShopControll.Instance.statsInt[0]);
         Assert.False(Shown("ModePanel"));
     }
 
