@@ -13,11 +13,11 @@ public class ColorA : MonoBehaviour
     public bool UI;
     public bool Text;
     public bool thisGameObject;
-    GameObject obj;
+    public GameObject obj;
 
     void Start()
     {
-        // obj is assigned only when thisGameObject is set; otherwise it stays null.
+        // With thisGameObject set the pulse is on this object; otherwise on the obj laid in the scene.
         if (thisGameObject)
         {
             obj = gameObject;
