@@ -153,7 +153,7 @@ public class Enemy : MonoBehaviour {
 		}
 		// Stops Update and Shoot, so the dead rival fires no more.
 		end = true;
-		AudioControll.Instance.LoseWin (0);
+		AudioControll.Instance.LoseWin (1);
 		weapon.GetComponent<BoxCollider2D> ().isTrigger = true;
 		StartCoroutine("Win");
 	}

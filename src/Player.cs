@@ -52,9 +52,8 @@ public class Player : MonoBehaviour {
 			if (reload > 0) {
 				reload-=Time.deltaTime;
 			}
-			Vector3 mousePos = Input.mousePosition;
-			// Input.mousePosition is in screen pixels and is compared here with the player's world
-			// x.
+			Vector3 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+			// Only a tap more than 2 world units right of the player fires.
 			if (mousePos.x > gameObject.transform.position.x + 2 && Input.GetMouseButtonDown (0) && GameControll.Instance.gamePlay) {
 				// startSht is only set once the first shot has fired, so later taps go through the
 				// misfire roll and reload gate.
@@ -137,7 +136,7 @@ public class Player : MonoBehaviour {
 				hat.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
 			}
 		}
-		AudioControll.Instance.LoseWin (1);
+		AudioControll.Instance.LoseWin (0);
 		StartCoroutine("Lose");
 		weapon.GetComponent<BoxCollider2D> ().isTrigger = true;
 		// end is set last. Hit already guards against a second Death.

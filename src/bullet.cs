@@ -96,7 +96,8 @@ public class bullet : MonoBehaviour
 
             Destroy(this.gameObject);
         }
-        if (col.gameObject.tag == "bullet")
+        // Both bullets get this message; the player's one alone handles the clash.
+        if (col.gameObject.tag == "bullet" && !enemyBullet)
         {
             AudioControll.Instance.SoundPlay(4);
             GameObject obj = Instantiate(effect[3], transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
