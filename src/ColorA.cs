@@ -121,6 +121,6 @@ public class ColorA : MonoBehaviour
         {
             obj.gameObject.GetComponent<Image>().color = new Color32(255, 255, 255, 255);
         }
-        base.gameObject.GetComponent<ColorA>().enabled = false;
+        gameObject.GetComponent<ColorA>().enabled = false;
     }
 }

@@ -75,7 +75,7 @@ public class Enemy : MonoBehaviour {
 		float angle = Mathf.Atan2(dir.y+yy, dir.x) * Mathf.Rad2Deg;
 		hendWeapon.transform.rotation = Quaternion.AngleAxis(angle - 90f, Vector3.forward);
 		Instantiate (bulletPref, new Vector3 (bulletSpwan.transform.position.x, bulletSpwan.transform.position.y, -0.1f), bulletSpwan.transform.rotation);
-		GameObject ef = Instantiate (effect, bulletSpwan.transform.position, bulletSpwan.transform.rotation) as GameObject;
+		GameObject ef = Instantiate (effect, bulletSpwan.transform.position, bulletSpwan.transform.rotation);
 		Destroy (ef, 3f);
 		ferst = true;
 		reload = 1f - 0.05f * stats[4];
@@ -111,7 +111,7 @@ public class Enemy : MonoBehaviour {
 			float angle = Mathf.Atan2(dir.y+yy, dir.x) * Mathf.Rad2Deg;
 			hendWeapon.transform.rotation = Quaternion.AngleAxis(angle - 90f, Vector3.forward);
 			Instantiate (bulletPref, bulletSpwan.transform.position, bulletSpwan.transform.rotation);
-			GameObject ef = Instantiate (effect, bulletSpwan.transform.position, bulletSpwan.transform.rotation) as GameObject;
+			GameObject ef = Instantiate (effect, bulletSpwan.transform.position, bulletSpwan.transform.rotation);
 			Destroy (ef, 3f);
 			ferst = true;
 			reload = 1f - 0.05f * stats[4];

@@ -135,10 +135,10 @@ public class GameControll : MonoBehaviour {
 		// Integer Range gives a 3, 4 or 5 second countdown.
 		startTimer = Random.Range(3, 6);
 		gameOn = true;
-		GameObject play = Instantiate (playerPrefs [ShopControll.Instance.number], new Vector3(-9, -3, -0.1f), playerPrefs[ShopControll.Instance.number].transform.rotation) as GameObject;
+		GameObject play = Instantiate (playerPrefs [ShopControll.Instance.number], new Vector3(-9, -3, -0.1f), playerPrefs[ShopControll.Instance.number].transform.rotation);
 		player = play;
 		int i = Random.Range (0, enemyPrefs.Length);
-		GameObject comp = Instantiate (enemyPrefs [i], new Vector3(9, -3, -0.1f), enemyPrefs[i].transform.rotation) as GameObject;
+		GameObject comp = Instantiate (enemyPrefs [i], new Vector3(9, -3, -0.1f), enemyPrefs[i].transform.rotation);
 		enemy = comp;
 		for (int a = 0; a < bullet.Length; a++) {
 			bullet[a].SetActive(true);

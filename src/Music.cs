@@ -3,8 +3,6 @@ using UnityEngine;
 public class Music : MonoBehaviour {
 
 
-	public Music () {}
-	
 	private void Start () {
 		gameObject.GetComponent<AudioSource>().Play();
 		// Kept across scene loads so music continues; MP prevents copies.

@@ -83,7 +83,7 @@ public class Player : MonoBehaviour {
 			float angle = Mathf.Atan2(dir.y, dir.x) * Mathf.Rad2Deg;
 			hendWeapon.transform.rotation = Quaternion.AngleAxis(angle - 90f, Vector3.forward);
 			Instantiate (bulletPref, bulletSpwan.transform.position, bulletSpwan.transform.rotation);
-			GameObject ef = Instantiate (effect, bulletSpwan.transform.position, bulletSpwan.transform.rotation) as GameObject;
+			GameObject ef = Instantiate (effect, bulletSpwan.transform.position, bulletSpwan.transform.rotation);
 			Destroy (ef, 3f);
 			bullCount--;
 			startSht = true;
@@ -116,7 +116,7 @@ public class Player : MonoBehaviour {
 			float angle = Mathf.Atan2 (dir.y, dir.x) * Mathf.Rad2Deg;
 			hendWeapon.transform.rotation = Quaternion.AngleAxis (angle - 90f, Vector3.forward);
 			Instantiate (bulletPref, bulletSpwan.transform.position, bulletSpwan.transform.rotation);
-			GameObject ef = Instantiate (effect, bulletSpwan.transform.position, bulletSpwan.transform.rotation) as GameObject;
+			GameObject ef = Instantiate (effect, bulletSpwan.transform.position, bulletSpwan.transform.rotation);
 			Destroy (ef, 3f);
 		}
 		// A bullet is counted even when no shot leaves the gun.

@@ -173,7 +173,7 @@ public class ShopControll : MonoBehaviour
 
             GBNHZshow.Instance.Show("upgrade");
             LANRIDORFlurry.Instance.pSetEventKeyVal("Upgrade skill", (i + 1).ToString());
-            ChangeMoney(((100 + statsInt[i] * 50)) * -1);
+            ChangeMoney((100 + statsInt[i] * 50) * -1);
             statsInt[i]++;
             statSlider[i].value = statsInt[i] / 10.0f;
             cenaStats[i].text = (100 + statsInt[i] * 50).ToString();

@@ -100,7 +100,7 @@ public class bullet : MonoBehaviour
         if (col.gameObject.tag == "bullet" && !enemyBullet)
         {
             AudioControll.Instance.SoundPlay(4);
-            GameObject obj = Instantiate(effect[3], transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+            GameObject obj = Instantiate(effect[3], transform.position, Quaternion.Euler(0, 0, 0));
             Destroy(obj, 2.0f);
             Destroy(col.gameObject);
             Destroy(this.gameObject);
@@ -109,7 +109,7 @@ public class bullet : MonoBehaviour
         if (col.gameObject.tag == "weapon" && !enemyBullet)
         {
             AudioControll.Instance.SoundPlay(4);
-            GameObject obj = Instantiate(effect[3], transform.position, Quaternion.Euler(0, 0, 0)) as GameObject;
+            GameObject obj = Instantiate(effect[3], transform.position, Quaternion.Euler(0, 0, 0));
             Destroy(obj, 2.0f);
             Enemy.Instance.ammo = 0;
             hat(col.gameObject);
@@ -136,7 +136,7 @@ public class bullet : MonoBehaviour
         if (col.gameObject.tag == ("ground"))
         {
             AudioControll.Instance.SoundPlay(1);
-            GameObject obj = Instantiate(effect[2], transform.position, Quaternion.Euler(-90, 0, 0)) as GameObject;
+            GameObject obj = Instantiate(effect[2], transform.position, Quaternion.Euler(-90, 0, 0));
             Destroy(obj, 3.0f);
             Destroy(this.gameObject);
         }
@@ -164,19 +164,19 @@ public class bullet : MonoBehaviour
 
     void Hit(GameObject obj)
     {
-        GameObject hitIn = Instantiate(hit, new Vector3(transform.position.x, transform.position.y + 0.1f, transform.position.z), transform.rotation) as GameObject;
+        GameObject hitIn = Instantiate(hit, new Vector3(transform.position.x, transform.position.y + 0.1f, transform.position.z), transform.rotation);
         // Parented to the struck object so the hit mark moves with it, drawn one sorting layer
         // above.
         hitIn.transform.parent = obj.transform;
         hitIn.GetComponent<SpriteRenderer>().sortingOrder = obj.GetComponent<SpriteRenderer>().sortingOrder + 1;
         if (obj.tag == "body")
         {
-            GameObject bangA = Instantiate(effect[0], transform.position, obj.transform.rotation) as GameObject;
+            GameObject bangA = Instantiate(effect[0], transform.position, obj.transform.rotation);
             Destroy(bangA, 2.0f);
         }
         else
         {
-            GameObject bangA = Instantiate(effect[1], transform.position, obj.transform.rotation) as GameObject;
+            GameObject bangA = Instantiate(effect[1], transform.position, obj.transform.rotation);
             Destroy(bangA, 2.0f);
         }
 
