@@ -135,11 +135,9 @@ public class GameControll : MonoBehaviour {
 		// Integer Range gives a 3, 4 or 5 second countdown.
 		startTimer = Random.Range(3, 6);
 		gameOn = true;
-		GameObject play = Instantiate (playerPrefs [ShopControll.Instance.number], new Vector3(-9, -3, -0.1f), playerPrefs[ShopControll.Instance.number].transform.rotation);
-		player = play;
+		player = Instantiate (playerPrefs [ShopControll.Instance.number], new Vector3(-9, -3, -0.1f), playerPrefs[ShopControll.Instance.number].transform.rotation);
 		int i = Random.Range (0, enemyPrefs.Length);
-		GameObject comp = Instantiate (enemyPrefs [i], new Vector3(9, -3, -0.1f), enemyPrefs[i].transform.rotation);
-		enemy = comp;
+		enemy = Instantiate (enemyPrefs [i], new Vector3(9, -3, -0.1f), enemyPrefs[i].transform.rotation);
 		for (int a = 0; a < bullet.Length; a++) {
 			bullet[a].SetActive(true);
 		}
