@@ -42,7 +42,7 @@ public class bullet : MonoBehaviour
         // check bullet small map
         Vector3 pos = transform.position;
         // Bullets leaving x beyond ±14 are removed so missed shots do not live forever.
-        if (pos.x > 14f || transform.position.x < -14)
+        if (pos.x > 14f || pos.x < -14)
         {
             Destroy(this.gameObject);
         }
@@ -100,7 +100,7 @@ public class bullet : MonoBehaviour
         if (col.gameObject.tag == "bullet" && !enemyBullet)
         {
             AudioControll.Instance.SoundPlay(4);
-            GameObject obj = Instantiate(effect[3], transform.position, Quaternion.Euler(0, 0, 0));
+            GameObject obj = Instantiate(effect[3], transform.position, Quaternion.identity);
             Destroy(obj, 2.0f);
             Destroy(col.gameObject);
             Destroy(this.gameObject);
@@ -109,7 +109,7 @@ public class bullet : MonoBehaviour
         if (col.gameObject.tag == "weapon" && !enemyBullet)
         {
             AudioControll.Instance.SoundPlay(4);
-            GameObject obj = Instantiate(effect[3], transform.position, Quaternion.Euler(0, 0, 0));
+            GameObject obj = Instantiate(effect[3], transform.position, Quaternion.identity);
             Destroy(obj, 2.0f);
             Enemy.Instance.ammo = 0;
             hat(col.gameObject);
